@@ -1,0 +1,27 @@
+using Renlavex.Actions;
+using Renlavex.Api;
+using Renlavex.Entities;
+using Renlavex.MiniScript;
+using UnityEditor;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Renlavex.UI
+{
+  public class MainMenu : MonoBehaviour
+  {
+    public void OnStart()
+    {
+      // The start input is written before the menu scene unloads itself.
+      ActionManager.WriteLine("input Selected Start");
+      gameObject.SetActive(false);
+	    SceneManager.UnloadSceneAsync("MainMenu");
+    }
+
+    public void OnExit()
+    {
+      // Ends play mode through the editor API.
+      EditorApplication.isPlaying = false;
+    }
+  }
+}
