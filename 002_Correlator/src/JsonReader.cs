@@ -71,9 +71,10 @@ namespace Correlator
                 if (actions.Any(z => z.name.Equals(action["name"].Value)))
                 {
                     sequence.Add(new UAction((MicroAction)actions.Single(x => x.name.Equals(action["name"].Value))));
-                    // For a MacroAction header the operator name is passed, so the string overload
-                    // binds every argument as raw text.
-                    AddBindings(action["arguments"], sequence.steps.Last(), sequence.header is MacroAction ? (sequence.header as MacroAction).name : sequence.header.ToString());
+                    // A MacroAction header binds indices by type; a name-only header binds every
+                    // argument as raw text.
+                    if (sequence.header is MacroAction) AddBindings(action["arguments"], sequence.steps.Last(), sequence.header as MacroAction);
+                    else AddBindings(action["arguments"], sequence.steps.Last(), sequence.header.ToString());
                 }
             }
         }
@@ -121,14 +122,14 @@ namespace Correlator
         }
     }public class ListViewVisibilityConverter : System.Windows.Data.IValueConverter
     {
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Shows the nested argument list only when it has items, so actions without arguments
             // take no space.
             return (value as IEnumerable<object>).Count() > 0 ? Visibility.Visible : Visibility.Hidden;
         }
 
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             return value;
         }

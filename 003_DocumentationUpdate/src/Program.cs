@@ -34,10 +34,7 @@ namespace DocumentationUpdate
                 // Skips the editor's .meta companions; any path containing "meta" anywhere,
                 // including a folder name, is skipped too.
                 if (dir.Contains("meta")) continue;
-                // Assumes a Windows path with a backslash before the name and an extension:
-                // "C:\\A\\Move.cs" gives "Move". A file with no '.' makes the length negative and
-                // Substring throws.
-                string filename = dir.Substring(dir.LastIndexOf('\\') + 1, dir.LastIndexOf('.') - 1 - dir.LastIndexOf('\\'));
+                string filename = Path.GetFileNameWithoutExtension(dir);
                 documentedActions.Add(filename);
                 var newElement = NewAction(filename);
                 // The same XElement goes into two documents; XLinq clones an element that already
@@ -71,7 +68,7 @@ namespace DocumentationUpdate
             foreach (string dir in Directory.GetFiles(placeDocs))
             {
                 if (dir.Contains("meta")) continue;
-                string filename = dir.Substring(dir.LastIndexOf('\\') + 1, dir.LastIndexOf('.') - 1 - dir.LastIndexOf('\\'));
+                string filename = Path.GetFileNameWithoutExtension(dir);
                 documentedPlaces.Add(filename);
                 var newElement = NewPlace(filename);
                 actionList.Add(newElement);

@@ -43,7 +43,7 @@ namespace ExperienceManager
         {
             this.player = player;
 
-            RunProcess();
+            Initialize(new InitialState().Get());
             core.Process();
         }
 

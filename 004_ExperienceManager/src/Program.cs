@@ -28,6 +28,7 @@ namespace ExperienceManager
 
         static void Main(string[] args)
         {
+            AppDomain.CurrentDomain.UnhandledException += UnhandledExceptionTrapper;
             if (args.Length != 0)
             {
                 plotpath = args[0];
@@ -116,7 +117,7 @@ namespace ExperienceManager
 
         private static void UnhandledExceptionTrapper(object sender, UnhandledExceptionEventArgs e)
         {
-            if(e.ExceptionObject is PlotGraphException)
+            if(e.ExceptionObject is PlotgraphException)
             {
                 Console.WriteLine((e.ExceptionObject as Exception).Message);
             }

@@ -249,8 +249,8 @@ namespace ExperienceManager
 
 		
 		/// <summary>
-		/// Each action argument is an index into args, and the values are joined with commas, e.g.
-		/// indices [1,0] over ["x","y"] give "name(y,x)". primary is -1 when no operator has that
+		/// Each action argument is an index into args, and the values are joined with ", ", e.g.
+		/// indices [1,0] over ["x","y"] give "name(y, x)". primary is -1 when no operator has that
 		/// name.
 		/// </summary>
 		IEnumerable<string> Fetch(string name, List<string> args, out int primary)
@@ -261,7 +261,7 @@ namespace ExperienceManager
                 primary = op.primaryIndex;
                 return op.actions.Select(action =>
 				       string.Format("{0}({1})", action.name,
-					               action.args.Select(arg => args[arg]).Aggregate((i, j) => string.Format("{0},{1}", i, j))));
+					               action.args.Select(arg => args[arg]).Aggregate((i, j) => string.Format("{0}, {1}", i, j))));
 			}
 		    primary = -1;
             return null;

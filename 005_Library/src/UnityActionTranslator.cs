@@ -36,10 +36,9 @@ namespace Library
 					continue;
 				}
 
-				// The name is the file name between the last backslash and the last dot, so only
-				// backslash-separated paths work.
+				// The name is the file name without folder or extension.
 				yield return
-					new MicroAction(path.Substring(path.LastIndexOf('\\') + 1, path.LastIndexOf('.') - 1 - path.LastIndexOf('\\')),
+					new MicroAction(Path.GetFileNameWithoutExtension(path),
 					File.ReadAllLines(path).Where(z => z.Contains("<type>")).Select(this.ParseArgument).ToList());
 			}
 		}

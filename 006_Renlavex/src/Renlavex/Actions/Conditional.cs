@@ -14,6 +14,15 @@ namespace Renlavex.Actions
 
 		private Action action;
 
+		/// <summary>
+		/// Runs action when the condition holds and otherwise, if given, when it does not.
+		/// </summary>
+		public Conditional(bool condition, Action action, Action otherwise = null)
+			: base(condition.ToString(), action?.ToString(), otherwise?.ToString())
+		{
+			this.action = condition ? action : otherwise;
+		}
+
 		protected override void OnStart()
 		{
 			if (action == null) { Succeed(); return; }
@@ -31,7 +40,7 @@ namespace Renlavex.Actions
 
 		protected override void OnStop()
 		{
-			action.Stop();
+			action?.Stop();
 		}
 	}
 }

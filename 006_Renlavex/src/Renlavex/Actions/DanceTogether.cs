@@ -61,12 +61,12 @@ namespace Renlavex.Actions
                     new LookAt(Arguments[1], Arguments[0])
                     ),
                 new Parallel(
-                    new Conditional((bool)c1.transform.Find("Female", including_deactivated: true),
+                    new Conditional((bool)c1.transform.Find("Female", deepSearch: true),
                             new Animate(Arguments[0], Character.Animations.FDance, CharacterAnimation.AnimationExitEvent.OnFinished)
                             ,
                             new Animate(Arguments[0], Character.Animations.MDance, CharacterAnimation.AnimationExitEvent.OnFinished)
                             ),
-                    new Conditional((bool)c2.transform.Find("Female", including_deactivated: true),
+                    new Conditional((bool)c2.transform.Find("Female", deepSearch: true),
                             new Animate(Arguments[1], Character.Animations.FDance, CharacterAnimation.AnimationExitEvent.OnFinished)
                             ,
                             new Animate(Arguments[1], Character.Animations.MDance, CharacterAnimation.AnimationExitEvent.OnFinished)

@@ -23,7 +23,7 @@ namespace Renlavex.Actions
         protected override void OnStart()
         {
             character = GameObject.Find(Arguments[0])?.Character();
-            item = character?.Find<Item>(Arguments[1]);
+            item = character?.gameObject.Find<Item>(Arguments[1]);
             if (!character || !item)
                 Fail();
             else

@@ -23,8 +23,8 @@ namespace Renlavex.Actions
         protected override void OnStart()
         {
             character = GameObject.Find(Arguments[0])?.Character();
-            sword = character?.Find<Item>(Arguments[1]);
-            if (!character || sword)
+            sword = character?.gameObject.Find<Item>(Arguments[1]);
+            if (!character || !sword)
                 Fail();
             else
             {

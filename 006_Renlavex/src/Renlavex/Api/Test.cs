@@ -58,7 +58,7 @@ namespace Renlavex.Api
                     test = new Thread(Start);
                     test.Start();
                 }
-                else if (msg.Contains("succeeded") || msg.Contains("failed") || inputs.ContainsKey(msg))
+                else if (msg.Contains("succeeded") || msg.Contains("failed") || inputs.ContainsKey(msg) || msg.Equals("input Key Cancel"))
                 {
                     console.Add(msg);
                 }

@@ -159,7 +159,7 @@ namespace Renlavex.Extensions {
         /// <param name="gameobject"></param>
         /// <param name="texture"></param>
         /// <param name="left"></param>
-        public static void AdjustFocus(this GameObject gameobject, RenderTexture texture, bool left) {
+        public static void AdjustFocus(this GameObject gameobject, RenderTexture texture, bool left = true) {
             // Requires an Entity with a FocusCamera on this object, otherwise this throws on cam.
             Camera cam = gameobject.Entity().FocusCamera;
             string layer = left ? "Left" : "Right";
@@ -179,7 +179,7 @@ namespace Renlavex.Extensions {
         /// Undoes AdjustFocus, but every object in the subtree is set to defaultLayer, not its
         /// previous layer.
         /// </summary>
-        public static void ClearFocus(this GameObject gameobject, int defaultLayer) {
+        public static void ClearFocus(this GameObject gameobject, int defaultLayer = 0) {
             Camera cam = gameobject.Entity().FocusCamera;
 
             cam.gameObject.SetActive(false);

@@ -1,7 +1,6 @@
 using Renlavex.Actions;
 using Renlavex.Api;
 using Renlavex.Entities;
-using Renlavex.MiniScript;
 using UnityEditor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
