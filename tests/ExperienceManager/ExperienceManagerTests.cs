@@ -56,12 +56,20 @@ namespace Tests
                 Assert.Equal(line, program.ReadLine());
         }
 
+        /// <summary>
+        /// Selects Take(Player, Cup1) and confirms its first step, so that its primary step starts.
+        /// </summary>
+        void TakeCup1()
+        {
+            Expect("input Take Cup1", "start WalkTo(Player, Cup1)");
+            Expect("succeeded WalkTo(Player, Cup1)", "got committed input Take Cup1", "start Take(Player, Cup1)");
+        }
+
         [Fact]
         public void PlayerInputRunsTheBoundCommandsAndAdvancesThePlot()
         {
             Ready();
-            Expect("input Take Cup1", "start WalkTo(Player, Cup1)");
-            Expect("succeeded WalkTo(Player, Cup1)", "got committed input Take Cup1", "start Take(Player, Cup1)");
+            TakeCup1();
             Expect("started Take(Player, Cup1)", "@Plotgraph state: from 0 to 1 after input Take Cup1", "start EnableIcon(Drink, Drink, Cup1)");
             Expect("succeeded Take(Player, Cup1)");
             // Drink has no binding: the label itself is the one command.
@@ -89,8 +97,7 @@ namespace Tests
         public void FailureStopsTheStartedCommandsNewestFirst()
         {
             Ready();
-            Expect("input Take Cup1", "start WalkTo(Player, Cup1)");
-            Expect("succeeded WalkTo(Player, Cup1)", "got committed input Take Cup1", "start Take(Player, Cup1)");
+            TakeCup1();
             program.WriteLine("failed Take(Player, Cup1)");
             Assert.Equal("stop Take(Player, Cup1)", program.ReadUntil(l => l.StartsWith("stop ")));
             Assert.Equal("stop WalkTo(Player, Cup1)", program.ReadUntil(l => l.StartsWith("stop ")));
@@ -100,8 +107,7 @@ namespace Tests
         public void ResetReplaysTheInitialCommandsFromTheFirstState()
         {
             Ready();
-            Expect("input Take Cup1", "start WalkTo(Player, Cup1)");
-            Expect("succeeded WalkTo(Player, Cup1)", "got committed input Take Cup1", "start Take(Player, Cup1)");
+            TakeCup1();
             Expect("started Take(Player, Cup1)", "@Plotgraph state: from 0 to 1 after input Take Cup1", "start EnableIcon(Drink, Drink, Cup1)");
             Expect("succeeded Take(Player, Cup1)");
             Expect("input Reset", "@resetting", "start CreatePlace(Home, Home)");
