@@ -126,7 +126,7 @@ namespace Correlator
         {
             // Shows the nested argument list only when it has items, so actions without arguments
             // take no space.
-            return (value as IEnumerable<object>).Count() > 0 ? Visibility.Visible : Visibility.Hidden;
+            return (value as IEnumerable<object>).Count() > 0 ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -42,6 +42,27 @@ namespace Tests
         }
 
         [Fact]
+        public void LeavingTheTableDisablesEveryTakeIconThatArrivingEnabled()
+        {
+            using (var scene = Start())
+            {
+                scene.WriteLine("input arrived Vizzini position DiningRoomTable");
+                Assert.Equal("start EnableIcon(Take, DiningRoomTable, 'Take from table', true)", scene.ReadLine());
+                Confirm(scene, scene.Lines.Last());
+                Assert.Equal("start EnableIcon(Take, Cup1, 'take', true)", scene.ReadLine());
+                Confirm(scene, scene.Lines.Last());
+                Assert.Equal("start EnableIcon(Take, Cup2, 'take', true)", scene.ReadLine());
+                Confirm(scene, scene.Lines.Last());
+                scene.WriteLine("input exited Vizzini position DiningRoomTable");
+                foreach (var target in new[] { "DiningRoomTable", "Cup1", "Cup2" })
+                {
+                    Assert.Equal("start DisableIcon(Take, " + target + ")", scene.ReadLine());
+                    Confirm(scene, scene.Lines.Last());
+                }
+            }
+        }
+
+        [Fact]
         public void AttackingWestleyWithTheSwordDrawnWinsAndEnds()
         {
             using (var scene = Start())
@@ -66,8 +87,7 @@ namespace Tests
                 Assert.Null(scene.ReadLine(6000));
                 Assert.Equal("start HideNarration()", scene.ReadLine(3000));
                 Confirm(scene, scene.Lines.Last());
-                Assert.False(scene.WaitForExit(500));
-                scene.WriteLine("input Take Cup1");
+                // The scene ends without waiting for another line.
                 Assert.True(scene.WaitForExit());
             }
         }

@@ -55,8 +55,7 @@ namespace ConsoleExperienceManager
             // screen, so the Inventory key toggles it.
             HashSet<string> InventoryList = new HashSet<string> { "false" };
 
-            // Checked only after a new line has been read, so after a win or lose branch the loop
-            // still blocks for one more engine line before ending.
+            // Checked before the next line is read, so a win or lose branch ends the scene at once.
             bool exit = false;
 
             // Staging commands are sent without waiting for confirmations; the first confirmations
@@ -73,9 +72,9 @@ namespace ConsoleExperienceManager
             System.Console.WriteLine("start EnableIcon(Open, CourtyardDoor, 'Open door', true)");
             string line;
 
-            // Stops when the engine reports a line starting with "error". If the input stream
-            // ends, ReadLine returns null and StartsWith throws.
-            while (!((line = System.Console.ReadLine()).StartsWith("error")) && !exit)
+            // Stops when the engine reports a line starting with "error", or when the input stream
+            // ends and ReadLine returns null.
+            while (!exit && (line = System.Console.ReadLine()) != null && !line.StartsWith("error"))
             {
                 // Blank lines are skipped.
                 if (line != "")
@@ -163,6 +162,8 @@ namespace ConsoleExperienceManager
                     //Vizzini left DiningRoomTable:
                     else if (line == "input exited Vizzini position DiningRoomTable")
                     {
+                        System.Console.WriteLine("start DisableIcon(Take, DiningRoomTable)");
+                        while ((line = System.Console.ReadLine()) != "succeeded DisableIcon(Take, DiningRoomTable)"){}
                         System.Console.WriteLine("start DisableIcon(Take, Cup1)");
                         while ((line = System.Console.ReadLine()) != "succeeded DisableIcon(Take, Cup1)"){}
                         System.Console.WriteLine("start DisableIcon(Take, Cup2)");
@@ -272,9 +273,9 @@ namespace ConsoleExperienceManager
                     //Cancel showing item list:
                     else if (line == "input Cancel")
                     {
-                        // Cancel does not reset InventoryList, so after cancelling an open
-                        // inventory the next Inventory key only sends HideList.
+                        // No list is on screen afterwards, so the next Inventory key shows it.
                         System.Console.WriteLine("start HideList()");
+                        InventoryList = new HashSet<string> { "false" };
                         while ((line = System.Console.ReadLine()) != "succeeded HideList()"){}
                     }
                     //User opened courtyard door:
