@@ -25,13 +25,13 @@ namespace Library
 			this.name = name;
 			// Each argument is copied, so the copy gets a fresh id and never equals the argument
 			// it came from.
-			this.args = args.Select(z => new Argument(z));
+			this.args = args.Select(z => new Argument(z)).ToList();
 		}
 
 		public Action(string name, IEnumerable<Type> args)
 		{
 			this.name = name;
-			this.args = args.Select(z => new Argument(z, ""));
+			this.args = args.Select(z => new Argument(z, "")).ToList();
 		}
 
 		public override bool Equals(object obj)
@@ -46,7 +46,7 @@ namespace Library
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return name.GetHashCode();
 		}
 	}
 }

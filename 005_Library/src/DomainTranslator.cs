@@ -15,9 +15,9 @@ namespace Library
 		{
 			if (collection != null)
 			{
-				// Keeps lines starting with the name of any child of the given type; throws if
-				// that type is not in the collection.
-				var lines = File.ReadAllLines(path).Where(z => collection[agent].Children.Any(x => z.StartsWith(x.name))).ToList();
+				// Keeps lines naming any child of the given type before a ':' that a ';' follows;
+				// throws if that type is not in the collection.
+				var lines = File.ReadAllLines(path).Where(z => z.IndexOf(';') > z.IndexOf(':') && collection[agent].Children.Any(x => z.Split(':')[0].TrimEnd() == x.name)).ToList();
 
 				foreach (var line in lines)
 				{
@@ -43,8 +43,8 @@ namespace Library
 
 				if (matches.Count < 2)
 				{
-					// One short line ends the whole enumeration, not just that line.
-					yield break;
+					// A short line is skipped.
+					continue;
 				}
 
 				var parameters = new List<Argument>();

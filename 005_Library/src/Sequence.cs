@@ -64,8 +64,8 @@ namespace Library
 		{
 			get
 			{
-				// True when any step has an unbound argument.
-				return this.steps.Any(z => !z.bound);
+				// True when every step has all its arguments bound.
+				return this.steps.All(z => z.bound);
 			}
 		}
 	}

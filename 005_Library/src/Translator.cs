@@ -17,8 +17,9 @@ namespace Library
 		{
 			get
 			{
-				// A null result is not cached, so the file is read again on each access.
-				return _collection ?? (_collection = this.GetTypes());
+				// A missing file gives null; a null result is not cached, so the file is read again
+				// on each access.
+				return _collection ?? (_collection = File.Exists(this.path) ? this.GetTypes() : null);
 			}
 		}
 
@@ -50,9 +51,9 @@ namespace Library
 			{
 				var words = line_of_types.Replace(",", string.Empty).Replace(";", string.Empty).Split(' ');
 				linked_list.Add(words[1]);
-				// Instance lines start with the type name and have no '('; the text after ':'
-				// loses its last character, the trailing ';'.
-				linked_list[words[1]].Add(lines_of_file.Where(z => z.StartsWith(words[1]) && !z.Contains('(')).Select(z => z.Substring(z.IndexOf(':') + 1, z.Length - 2 - z.IndexOf(':'))));
+				// Instance lines name the type before ':', have a ';' after it and no '('; the text
+				// after ':' loses its last character, the trailing ';'.
+				linked_list[words[1]].Add(lines_of_file.Where(z => z.IndexOf(';') > z.IndexOf(':') && z.Split(':')[0].TrimEnd() == words[1] && !z.Contains('(')).Select(z => z.Substring(z.IndexOf(':') + 1, z.Length - 2 - z.IndexOf(':'))));
 			}
 
 			// Runs as a second pass so every declared type exists before parents are linked.

@@ -14,6 +14,11 @@ namespace Tests
             return new DomainTranslator(Domain.File).GetTypes();
         }
 
+        static MicroAction Micro(string name)
+        {
+            return (MicroAction)new UnityActionTranslator(Domain.Actions).GetActions().Single(z => z.name == name);
+        }
+
         [Fact]
         public void GetTypesLinksSubtypesAndReadsConstants()
         {
@@ -69,8 +74,7 @@ namespace Tests
         [Fact]
         public void UActionIsBoundOnceEveryArgumentIsBound()
         {
-            var take = (MicroAction)new UnityActionTranslator(Domain.Actions).GetActions().Single(z => z.name == "Take");
-            var step = new UAction(take);
+            var step = new UAction(Micro("Take"));
             Assert.False(step[0].bound);
             step[0].Binding(0);
             Assert.False(step.bound);
@@ -81,6 +85,23 @@ namespace Tests
             Assert.False(step.bound);
             step[0].Binding("");
             Assert.True(step.bound);
+        }
+
+        [Fact]
+        public void UActionBindsTheArgumentsOfItsOwnAction()
+        {
+            var step = new UAction(Micro("Take"));
+            Assert.Equal(step.action.args, step.boundArguments.Select(z => z.argument));
+        }
+
+        [Fact]
+        public void SequenceIsBoundOnceEveryStepIsBound()
+        {
+            var sequence = new Sequence<string>("duel");
+            sequence.Add(new UAction(Micro("Joust")));
+            Assert.False(sequence.bound);
+            sequence[0][0].Binding("Lancelot");
+            Assert.True(sequence.bound);
         }
     }
 }
