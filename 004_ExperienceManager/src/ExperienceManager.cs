@@ -31,6 +31,8 @@ namespace ExperienceManager
         {
             // The static permission checks read this, so the most recently built manager wins.
             instance = this;
+            // A sequence that held the commit slot when the run was reset never completes.
+            committed = null;
             state = State.none;
             this.plotGraph = plotGraph;
             this.database = database;
@@ -108,8 +110,8 @@ namespace ExperienceManager
         }
 
         /// <summary>
-        /// Defers the run while any sequence is committed, queueing it in waitingToRun; otherwise
-        /// it runs right away.
+        /// Defers the run while any sequence is committed, queueing it in waitingToRun until
+        /// OnCompleted finds none committed; otherwise it runs right away.
         /// </summary>
         internal static void AskPermission(System.Action run)
         {
@@ -147,8 +149,8 @@ namespace ExperienceManager
         }
 
         /// <summary>
-        /// Only the first caller wins; later calls return false until OnCompleted clears the
-        /// committed sequence.
+        /// Only the first caller wins; later calls return false until OnCompleted, or a new
+        /// manager, clears the committed sequence.
         /// </summary>
         internal static bool SetCommitted(SequenceProcessor sequenceProcessor)
         {
@@ -165,7 +167,7 @@ namespace ExperienceManager
         {
             return (committed == null || 
                 ((!player && GetPermission(sp)) ||
-                 (player && (!instance.ToString().Contains(instance.player) || GetPermission(sp)))));
+                 (player && (!committed.ToString().Contains(instance.player) || GetPermission(sp)))));
                 
         }
 
@@ -219,6 +221,14 @@ namespace ExperienceManager
             if (sp.Equals(committed))
             {
                 committed = null;
+            }
+
+            // Runs that AskPermission deferred go in order once no sequence is committed.
+            while (waitingToRun.Count > 0 && waitingNPC.Count() == 0 && !waitingPlayer)
+            {
+                var run = waitingToRun[0];
+                waitingToRun.RemoveAt(0);
+                run.Invoke();
             }
 
             currentNPCProcessors.Remove(sp);

@@ -18,9 +18,9 @@ namespace ExperienceManager
         public InitialState()
         {
             var folder = new FileInfo(new Uri(Assembly.GetEntryAssembly().GetName().CodeBase).AbsolutePath).Directory.FullName;
-            // The code base URI escapes spaces as %20, so they are restored to build a usable file
-            // path.
-            folder = folder.Replace("%20", " ");
+            // The code base URI escapes characters such as spaces (%20), so they are restored to
+            // build a usable file path.
+            folder = Uri.UnescapeDataString(folder);
             path = folder + path;
         }
 

@@ -59,8 +59,10 @@ namespace ExperienceManager
                 thread = new Thread(RunAsync);
                 thread.Start();
             }
-            // Keeps the main thread alive while the worker runs.
-            Console.ReadLine();
+            // Without a worker, waits for Enter so the message can be read. A started worker keeps
+            // the process alive and is the only reader of standard input.
+            if (thread == null)
+                Console.ReadLine();
         }
 
         internal static void Reset()
@@ -106,9 +108,10 @@ namespace ExperienceManager
                 File.AppendAllText("errorlog.txt", message);
                 Console.WriteLine("start SetNarration('Congratulations! You broke the game! Click X to restart!')");
                 Console.WriteLine("start ShowNarration()");
-                while (Console.ReadLine() != "input Key Cancel") ;
+                string line;
+                while ((line = Console.ReadLine()) != null && line != "input Key Cancel") ;
                 Console.WriteLine("start Quit()");
-                while (Console.ReadLine() != "input Reset");
+                while ((line = Console.ReadLine()) != null && line != "input Reset");
                 // A crash restart is not counted towards max_runs.
                 runs--;
                 Reset();
@@ -128,7 +131,8 @@ namespace ExperienceManager
                 File.AppendAllText("errorlog.txt", message);
                 Console.WriteLine("start SetNarration('Congratulations! You broke the game! Click X to restart!')");
                 Console.WriteLine("start ShowNarration()");
-                while (Console.ReadLine() != "input Key Cancel") ;
+                string line;
+                while ((line = Console.ReadLine()) != null && line != "input Key Cancel") ;
                 Console.WriteLine("start Quit()");
                 Console.WriteLine("Press Enter to continue");
             }

@@ -231,7 +231,7 @@ namespace ExperienceManager
 
 	    internal bool? IsPrimaryAction(string step, string action)
 	    {
-	        return sequences.FirstOrDefault(z => z.name.Equals(step))?.primary.Equals(action);
+	        return sequences.FirstOrDefault(z => z.name.Equals(step))?.primary == action;
 	    }
 
 		/// <summary>
@@ -261,7 +261,7 @@ namespace ExperienceManager
                 primary = op.primaryIndex;
                 return op.actions.Select(action =>
 				       string.Format("{0}({1})", action.name,
-					               action.args.Select(arg => args[arg]).Aggregate((i, j) => string.Format("{0}, {1}", i, j))));
+					               string.Join(", ", action.args.Select(arg => args[arg]))));
 			}
 		    primary = -1;
             return null;

@@ -11,8 +11,10 @@ namespace Tests
     {
         const string Bindings = @"{""player"": ""Player"", ""bindings"": [
             {""operator"": ""go"", ""actions"": [{""name"": ""WalkTo"", ""arguments"": [0, 1], ""primary"": true}]},
-            {""operator"": ""Take"", ""actions"": [{""name"": ""WalkTo"", ""arguments"": [0, 1]}, {""name"": ""Take"", ""arguments"": [0, 1], ""primary"": true}]}]}";
-        const string Actions = "Take(Player, Cup1)\nDrink(Player, Cup1)\ngo(Player, Home.Door)\nTalk(Anna, Player)\nWave(Bob, Anna)\n";
+            {""operator"": ""Take"", ""actions"": [{""name"": ""WalkTo"", ""arguments"": [0, 1]}, {""name"": ""Take"", ""arguments"": [0, 1], ""primary"": true}]},
+            {""operator"": ""Greet"", ""actions"": [{""name"": ""WalkTo"", ""arguments"": [0, 1]}, {""name"": ""Greet"", ""arguments"": [0, 1], ""primary"": true}]},
+            {""operator"": ""Sit"", ""actions"": [{""name"": ""FadeOut"", ""arguments"": []}, {""name"": ""Sit"", ""arguments"": [0], ""primary"": true}]}]}";
+        const string Actions = "Take(Player, Cup1)\nDrink(Player, Cup1)\ngo(Player, Home.Door)\nTalk(Anna, Player)\nWave(Bob, Anna)\nGreet(Anna, Player)\nSit(Player)\n";
         const string Plot = "0,1,0\n1,2,1\n0,3,2\n3,4,3\n3,4,4\n";
 
         readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -36,13 +38,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts the program and plays the initial commands; the first line typed goes to Main.
+        /// Starts the program and plays the initial commands.
         /// </summary>
-        void Ready()
+        void Ready(string plot = Plot)
         {
-            Start();
+            Start(plot);
             Assert.Equal("start CreatePlace(Home, Home)", program.ReadLine());
-            Expect("");
             Expect("succeeded CreatePlace(Home, Home)", "start CreateItem(Cup1, Cup)", "start Game");
         }
 
@@ -109,10 +110,32 @@ namespace Tests
             Ready();
             TakeCup1();
             Expect("started Take(Player, Cup1)", "@Plotgraph state: from 0 to 1 after input Take Cup1", "start EnableIcon(Drink, Drink, Cup1)");
-            Expect("succeeded Take(Player, Cup1)");
+            // Take still holds the commit slot; the new run must not inherit it.
             Expect("input Reset", "@resetting", "start CreatePlace(Home, Home)");
             Expect("succeeded CreatePlace(Home, Home)", "start CreateItem(Cup1, Cup)", "start Game");
+            TakeCup1();
+        }
+
+        [Fact]
+        public void CommittedNpcActionInvolvingThePlayerHoldsBackThePlayersPrimaryCommand()
+        {
+            Ready("0,3,2\n3,4,5\n3,5,0\n");
+            Expect("input go(Home.Door)", "start WalkTo(Player, Home)");
+            program.WriteLine("started WalkTo(Player, Home)");
+            program.WriteLine("succeeded WalkTo(Player, Home)");
+            Assert.Equal("start WalkTo(Anna, Player)", program.ReadUntil(l => l.StartsWith("start WalkTo")));
             Expect("input Take Cup1", "start WalkTo(Player, Cup1)");
+            Expect("succeeded WalkTo(Anna, Player)", "got committed Greet(Anna, Player)", "start Greet(Anna, Player)");
+            // Greet holds the commit slot, so the player's Take ends without its primary command.
+            Expect("succeeded WalkTo(Player, Cup1)");
+            Expect("started Greet(Anna, Player)", "@Plotgraph state: from 3 to 4 after Greet(Anna, Player)");
+        }
+
+        [Fact]
+        public void CommandWithoutArgumentsIsSentWithEmptyParentheses()
+        {
+            Ready("0,5,6\n");
+            Expect("input Sit", "start FadeOut()");
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace Medium
         {
             var folder = new FileInfo(new Uri(Assembly.GetEntryAssembly().GetName().CodeBase).AbsolutePath).Directory.FullName;
             string player;
-            sequencer = new JsonReader().Parse(folder.Replace("%20", " ") + "\\bindings.json", out player);
+            sequencer = new JsonReader().Parse(Uri.UnescapeDataString(folder) + "\\bindings.json", out player);
         }
 
         /// <summary>
