@@ -40,11 +40,11 @@ namespace DocumentationUpdate
                 // The same XElement goes into two documents; XLinq clones an element that already
                 // has a parent, so the glossary and template each get their own copy.
                 actionList.Add(newElement);
-                templateList.Add(newElement);
+                if (!templateList.Elements().Any(z => XNode.DeepEquals(z, newElement))) templateList.Add(newElement);
             }
             actionGlossary.Save("../Docs/Actions/Actions.html");
-            // The template is saved with the new links, so each run appends the whole list again
-            // and links pile up across runs; CreateActionFile then copies this enlarged template.
+            // The template is saved with the new links, which CreateActionFile then copies; a link
+            // kept from an earlier run is not added again.
             actionTemplate.Save("ActionTemplate.html");
             foreach (string item in documentedActions)
             {
@@ -72,7 +72,7 @@ namespace DocumentationUpdate
                 documentedPlaces.Add(filename);
                 var newElement = NewPlace(filename);
                 actionList.Add(newElement);
-                templateList.Add(newElement);
+                if (!templateList.Elements().Any(z => XNode.DeepEquals(z, newElement))) templateList.Add(newElement);
             }
             placeGlossary.Save("../Docs/Places/Places.html");
             placeTemplate.Save("PlaceTemplate.html");
@@ -179,7 +179,11 @@ namespace DocumentationUpdate
             Action action = new Action(name);
             for (int i = 0; i < v.Length; i++)
             {
-                if (v[i].Contains("<summary>")) { action.summary = Get(v[i]); }
+                // A tag left open on its line takes in the following doc lines up to its closing tag.
+                string open = new[] { "summary", "exception", "example" }.FirstOrDefault(z => v[i].Contains("<" + z + ">") && !v[i].Contains("</" + z + ">"));
+                while (open != null && !v[i].Contains("</" + open + ">") && i + 1 < v.Length) { v[i + 1] = v[i] + " " + v[i + 1].Trim().Substring(3).Trim(); i++; }
+                // Only the file's first summary is kept; later ones describe the class's members.
+                if (v[i].Contains("<summary>") && action.summary == null) { action.summary = Get(v[i]); }
                 else if (v[i].Contains("<item>") && !v[i].Contains("</item>"))
                 {
                     // A multi-line <item> is read as exactly four following doc lines in the order
@@ -201,10 +205,10 @@ namespace DocumentationUpdate
 
         private static string Get(string v)
         {
-            // Takes the text between the first '>' and the last '<' on one line, so "///
-            // <summary>Walks</summary>" gives "Walks". A tag split over lines has its last '<'
-            // before its first '>', the length goes negative and Substring throws.
-            return v.Substring(v.IndexOf('>') + 1, v.LastIndexOf('<') - v.IndexOf('>') - 1);
+            // Takes the text between the first '>' and the last '<' on one line, trimmed, so "///
+            // <summary>Walks</summary>" gives "Walks". Decompose joins a tag split over lines into
+            // one line first.
+            return v.Substring(v.IndexOf('>') + 1, v.LastIndexOf('<') - v.IndexOf('>') - 1).Trim();
         }
 
         private static XElement NewAction(string filename)

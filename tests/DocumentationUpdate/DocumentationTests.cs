@@ -31,8 +31,9 @@ namespace Tests
 }";
 
         /// <summary>
-        /// Lays out the program's folders under root, writes the action scripts and place
-        /// prefabs, runs the program and returns the Docs folder it wrote to.
+        /// Lays out the program's folders under root (keeping the templates of an earlier run
+        /// there), writes the action scripts and place prefabs, runs the program and returns the
+        /// Docs folder it wrote to.
         /// </summary>
         static string Run(string root, Dictionary<string, string> actions, params string[] places)
         {
@@ -44,7 +45,8 @@ namespace Tests
                 Directory.CreateDirectory(dir);
             var exe = ChildProgram.Path("003_DocumentationUpdate", "DocumentationUpdate");
             foreach (var template in Directory.GetFiles(Path.GetDirectoryName(exe), "*.html"))
-                File.Copy(template, Path.Combine(work, Path.GetFileName(template)));
+                if (!File.Exists(Path.Combine(work, Path.GetFileName(template))))
+                    File.Copy(template, Path.Combine(work, Path.GetFileName(template)));
             foreach (var action in actions)
                 File.WriteAllText(Path.Combine(actionDir, action.Key + ".cs"), action.Value);
             foreach (var place in places)
@@ -89,6 +91,62 @@ namespace Tests
                 Assert.Equal(new[] { new[] { "Example", "Move(Bob, Door)" }, new[] { "Example", "Move(Ann, Bar)" } }, examples);
                 Assert.Equal("Fails when the place is missing.", Id(page, "exception").Value);
                 Assert.Equal(new[] { "Tavern.html" }, Links(Path.Combine(docs, "Places", "Tavern.html")));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void ASecondRunAddsNoLinkTwice()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "docs" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Run(root, new Dictionary<string, string> { { "Move", Move } }, "Tavern");
+                var docs = Run(root, new Dictionary<string, string> { { "Move", Move } }, "Tavern");
+
+                Assert.Equal(new[] { "Move.html" }, Links(Path.Combine(docs, "Actions", "Move.html")));
+                Assert.Equal(new[] { "Tavern.html" }, Links(Path.Combine(docs, "Places", "Tavern.html")));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void ReadsTagsSpreadOverLinesAndTheFirstSummary()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "docs" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var script = @"namespace Renlavex
+{
+    /// <summary>
+    /// Walks to
+    /// a place.
+    /// </summary>
+    /// <example>
+    /// Move(Bob, Door)
+    /// </example>
+    /// <exception>
+    /// Fails when the place is missing.
+    /// </exception>
+    public class Move
+    {
+        /// <summary>
+        /// Starts the walk.
+        /// </summary>
+        void OnStart() { }
+    }
+}";
+                var page = Path.Combine(Run(root, new Dictionary<string, string> { { "Move", script } }), "Actions", "Move.html");
+
+                Assert.Equal("Walks to a place.", Id(page, "summary").Value);
+                Assert.Equal(new[] { new[] { "Example", "Move(Bob, Door)" } }, Id(page, "examples").Elements().Skip(1).Select(Cells).ToArray());
+                Assert.Equal("Fails when the place is missing.", Id(page, "exception").Value);
             }
             finally
             {
