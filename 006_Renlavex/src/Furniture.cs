@@ -106,6 +106,9 @@ public class Furniture : Entity
             openAnimation.clip = AnimationClip;
             // Close passes -1 to play the clip in reverse.
             openAnimation[AnimationClip.name].speed = speed;
+            // Played in reverse, the clip starts from its end.
+            if (speed < 0)
+                openAnimation[AnimationClip.name].time = AnimationLength;
             openAnimation.Play();
             // Waits the clip's full length. With speed 1 or -1, that equals the playing time.
             yield return new WaitForSeconds(AnimationLength);

@@ -1,4 +1,6 @@
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using System;
 using System.IO;
 using UnityEngine;
@@ -36,6 +38,7 @@ public class LogBlendShapes : MonoBehaviour
     }
 
 
+#if UNITY_EDITOR
     /// <summary>
     /// Adds an inspector button that runs the dump from the editor.
     /// </summary>
@@ -50,4 +53,5 @@ public class LogBlendShapes : MonoBehaviour
                 myScript.LogToFilename();
         }
     }
+#endif
 }

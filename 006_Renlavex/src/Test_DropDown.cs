@@ -14,7 +14,8 @@ public class Test_DropDown : MonoBehaviour
         dropdown = GetComponent<Dropdown>();
         dropdown.options.Clear();
         // Each Animator in the scene is expected to carry Test_Outfits. Option i matches chars[i].
-        chars = FindObjectsOfType<Animator>().Select(z => z.GetComponent<Test_Outfits>()).ToList();
+        // Inactive ones count too, since ChangeChar deactivates all but the selected character.
+        chars = gameObject.scene.GetRootGameObjects().SelectMany(z => z.GetComponentsInChildren<Animator>(true)).Select(z => z.GetComponent<Test_Outfits>()).ToList();
 
         dropdown.options.AddRange(chars.Select(z => new Dropdown.OptionData(z.name)).ToList());
         ChangeChar();

@@ -44,7 +44,8 @@ public class Test_Outfits : MonoBehaviour
         var outfits = GetComponentsInChildren<Renderer>(true).Where(z => z.name.StartsWith("Outfit")).ToList();
         // Groups renderers by the four characters after "Outfit_", and the label is cut at the
         // first underscore. For example, "Outfit_Red_Top" gives key "Red_" and name "Red".
-        var groups = outfits.GroupBy(z => z.name.Substring(z.name.IndexOf("Outfit_") + 7, 4)).ToList();
+        // A shorter rest is taken whole.
+        var groups = outfits.GroupBy(z => new string(z.name.Skip(z.name.IndexOf("Outfit_") + 7).Take(4).ToArray())).ToList();
         this.outfits = groups.Select(z => new Outfit(z.Key.Contains("_")?z.Key.Substring(0, z.Key.IndexOf("_")):z.Key, z.Select(x => x.gameObject).ToList())).ToList();
     }
 
@@ -74,7 +75,7 @@ public class Test_Outfits : MonoBehaviour
                 counter = 0;
             outfits[counter].Enable();
             animator.SetBool("Run", true);
-            turn = 0;
+            turn++;
         }
         if (time < Time.time && turn == 1)
         {

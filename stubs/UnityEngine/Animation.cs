@@ -69,6 +69,7 @@ namespace UnityEngine
     public class AnimationState
     {
         public float speed { get; set; } = 1;
+        public float time { get; set; }
     }
 
     public class AnimationClip : Object

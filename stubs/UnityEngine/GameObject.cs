@@ -22,6 +22,11 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
 
+        /// <summary>
+        /// The one scene the stand-in holds.
+        /// </summary>
+        public SceneManagement.Scene scene => new SceneManagement.Scene();
+
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, new Transform()) { }

@@ -20,4 +20,12 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         public static void UnloadSceneAsync(string sceneName) { }
     }
+
+    public struct Scene
+    {
+        /// <summary>
+        /// The GameObjects without a parent, inactive ones included.
+        /// </summary>
+        public GameObject[] GetRootGameObjects() => GameObject.Scene.Where(z => z.transform.parent == null).ToArray();
+    }
 }

@@ -71,7 +71,7 @@ namespace Renlavex.Entities {
                 // Created lazily at the character's pivot, as an anchor for effects at foot level.
                 if (_feet == null) {
                     GameObject gameobject = new GameObject("Feet");
-                    gameobject.transform.SetParent(transform);
+                    gameobject.transform.SetParent(transform, false);
                     _feet = gameobject.transform;
                 }
 

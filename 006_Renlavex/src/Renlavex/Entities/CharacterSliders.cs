@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 namespace Renlavex.Entities
 {
@@ -179,12 +180,12 @@ namespace Renlavex.Entities
 
                 var values = line.Split(',');
                 string sliderName = values[0];
-                // Convert.ToSingle uses the current culture, so decimal separators in the file
-                // must match it.
-                float sliderValue = Convert.ToSingle(values[1]);
+                // The commas separate the fields, so the numbers are read with a dot for decimals
+                // whatever the system's culture.
+                float sliderValue = Convert.ToSingle(values[1], CultureInfo.InvariantCulture);
                 // Dots become "__" to match the Genesis3 lookup in CalculateAndSetBlendValues.
                 string blendShape = values[2].Replace(".", "__");
-                float blendValue = Convert.ToSingle(values[3]);
+                float blendValue = Convert.ToSingle(values[3], CultureInfo.InvariantCulture);
                 sliderBlendValues.Add(new SliderBlendValue(sliderName, sliderValue, blendShape, blendValue));
             }
         }

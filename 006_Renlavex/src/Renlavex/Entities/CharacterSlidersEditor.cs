@@ -1,3 +1,4 @@
+#if UNITY_EDITOR
 using UnityEngine;
 using UnityEditor;
 using Renlavex.Entities;
@@ -41,3 +42,4 @@ namespace Renlavex.Entities
         }
     }
 }
+#endif

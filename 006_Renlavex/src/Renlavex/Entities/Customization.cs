@@ -164,8 +164,8 @@ namespace Renlavex.Entities
         }
 
         /// <summary>
-        /// Only hairstyles are tinted; each call makes a new material instance per renderer from
-        /// its first material.
+        /// Only hairstyles are tinted; each renderer's first material is instanced once by Unity and
+        /// then reused.
         /// </summary>
         public void SetColor(string name, Color color)
         {
@@ -174,7 +174,7 @@ namespace Renlavex.Entities
                 foreach (var hair in hairstyles[name])
                 {
                     Renderer r = hair.GetComponent<Renderer>();
-                    Material m = new Material(r.materials[0]);
+                    Material m = r.material;
                     m.color = color;
                     r.material = m;
                 }

@@ -87,8 +87,8 @@ namespace Renlavex.Entities
             if (current != null)
                 result = current.gameObject.FindRecursive(name);
 
-            // Unlike Limbo, this lookup does not cache and expects an object named Limbo to exist.
-            if (!result)
+            // Unlike Limbo, this lookup does not cache; it is skipped when no object is named Limbo.
+            if (!result && GameObject.Find(LimboString))
                 result = GameObject.Find(LimboString).gameObject.FindRecursive(name);
 
             if (!result)

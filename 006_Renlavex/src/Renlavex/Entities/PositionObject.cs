@@ -169,9 +169,10 @@ namespace Renlavex.Entities
             }
             else
             {
-                // With no explicit position the place's Spawn is used, which is null if the place
+                // With no explicit position the place's Spawn is used, or the place itself if it
                 // has none.
                 t = location.GetComponent<Place>().Spawn;
+                if (!t) t = location.transform;
             }
 
             return t;

@@ -17,8 +17,9 @@ namespace Renlavex.Extensions
 			float desiredTime = DEFAULT_TRANSITION_TIME;
 			float currentClipLength = animator.GetCurrentAnimatorStateInfo(0).length;
 			// CrossFade takes a fraction of the current clip. For example, 0.1 s over a 2 s clip
-			// gives 0.05. A zero-length state gives infinity.
-			float normalizedTransition = desiredTime / currentClipLength;
+			// gives 0.05. A zero-length state has no fraction to take, so it gives 0 and the change
+			// is immediate.
+			float normalizedTransition = currentClipLength > 0 ? desiredTime / currentClipLength : 0;
 
 			// -1 and NegativeInfinity keep Unity's defaults of any layer and no forced start time.
 			int layer = -1;

@@ -1,5 +1,7 @@
 using UnityEngine;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 
 namespace Renlavex.Extensions {
     public class Equipmentizer : MonoBehaviour {
@@ -11,6 +13,7 @@ namespace Renlavex.Extensions {
             if (!target) target = GetComponentInChildren<SkinnedMeshRenderer>();
         }
 
+#if UNITY_EDITOR
         [CustomEditor(typeof(Equipmentizer))]
         public class ObjectBuilderEditor : Editor {
             public override void OnInspectorGUI() {
@@ -22,6 +25,7 @@ namespace Renlavex.Extensions {
                 }
             }
         }
+#endif
 
         /// <summary>
         /// Order matters: missing bones must be copied onto the target skeleton before each skin's

@@ -90,7 +90,7 @@ namespace Renlavex.Extensions {
 
         /// <summary>
         /// Result slots follow the order of names. An unfound name leaves its slot null, and a
-        /// duplicated name fills only its first slot.
+        /// duplicated name fills its slots in order, shallowest object first.
         /// </summary>
         public static GameObject[] Find(this GameObject gameobject, params string[] names) {
             GameObject[] objects = new GameObject[names.Length];
@@ -104,9 +104,9 @@ namespace Renlavex.Extensions {
                 // Each name is removed once it is found, so only the shallowest object with that
                 // name is kept.
                 if (lst.Contains(t.name)) {
-                    // Looks up the slot in the original array, because lst shrinks as names are
-                    // removed.
-                    objects[names.ToList().IndexOf(t.name)] = t.gameObject;
+                    // Looks up the first empty slot for the name in the original array, because lst
+                    // shrinks as names are removed.
+                    objects[Enumerable.Range(0, names.Length).First(i => names[i] == t.name && objects[i] is null)] = t.gameObject;
                     lst.Remove(t.name);
 
                     //got all
@@ -214,9 +214,11 @@ namespace Renlavex.Extensions {
         public static Interactable Interactable(this GameObject gameobject) {
             Interactable interact = gameobject.GetComponent<Interactable>();
             // Falls back to the Interactable reached through an InteractableMouseEvent on the same
-            // object; returns null if neither component is there.
-            if(interact is null) {
-                interact = gameobject.GetComponent<InteractableMouseEvent>()?.Interactable();
+            // object; returns null if neither component is there. Unity's == null, unlike "is null"
+            // and "?.", also catches the placeholder that GetComponent gives in the editor.
+            if(interact == null) {
+                InteractableMouseEvent mouseEvent = gameobject.GetComponent<InteractableMouseEvent>();
+                interact = mouseEvent != null ? mouseEvent.Interactable() : null;
             }
 
             return interact;

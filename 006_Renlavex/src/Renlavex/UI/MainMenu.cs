@@ -1,7 +1,9 @@
 using Renlavex.Actions;
 using Renlavex.Api;
 using Renlavex.Entities;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -19,8 +21,12 @@ namespace Renlavex.UI
 
     public void OnExit()
     {
+#if UNITY_EDITOR
       // Ends play mode through the editor API.
       EditorApplication.isPlaying = false;
+#else
+      Application.Quit();
+#endif
     }
   }
 }
