@@ -44,12 +44,15 @@ class ExternalCommunication : Communication
     internal ExternalCommunication(string argument, string arguments = "", string executionId = "0") : base(argument)
     {
         subProcess = new Process();
-        // FileName is set only when the argument names an existing file.
+        // An existing file is started by its full path; any other argument is taken as a program
+        // name and looked up on the search path.
         if (File.Exists(argument))
         {
             string executable = Path.GetFullPath(argument);
             subProcess.StartInfo.FileName = executable;
         }
+        else
+            subProcess.StartInfo.FileName = argument;
         // The execution id is appended only when extra arguments are given. For example, "run.py"
         // with id "7" gives "run.py 7".
         if (arguments != "")
@@ -77,6 +80,8 @@ class ExternalCommunication : Communication
 
     void OnExited(object sender, System.EventArgs e)
     {
+        // Waits until the last output line has been read, so none is lost when the handler goes.
+        subProcess.WaitForExit();
         subProcess.OutputDataReceived -= new DataReceivedEventHandler(OnOutputDataReceived);
         subProcess.Exited -= new System.EventHandler(OnExited);
         InGameConsole.WriteLine("ConsoleCommunication has exited.");

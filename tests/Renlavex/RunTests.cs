@@ -165,6 +165,25 @@ namespace Tests
         }
 
         [Fact]
+        public void TheHostStartsAnExperienceManagerNamedByAProgramOnTheSearchPath()
+        {
+            using (var host = Host("external", "mono", ChildProgram.Path("001_ConsoleExperienceManager", "ConsoleExperienceManager")))
+            {
+                host.ReadUntil(z => z.EndsWith("SUCCEEDED</color> SetCameraMode(room)"));
+            }
+        }
+
+        [Fact]
+        public void TheHostShowsALineStartingWithErrorAsItIs()
+        {
+            // echo sends its arguments, "Error" and the execution id, back as one line.
+            using (var host = Host("external", "/bin/echo", "Error"))
+            {
+                host.ReadUntil(z => z == "Error 0");
+            }
+        }
+
+        [Fact]
         public void AReplaySendsTheLoggedCommandsInOrder()
         {
             using (var host = Host("replay", "", "game.log", "started SetCameraMode(track)", "succeeded SetCameraMode(track)",
@@ -179,9 +198,9 @@ namespace Tests
     }
 
     /// <summary>
-    /// Plays the game's part for a Test scenario, in an application domain of its own: there no
-    /// other in-process experience manager reads the console, and unloading it ends the
-    /// scenario's threads.
+    /// Plays the game's part for a Test scenario or the built-in scenario, in an application domain
+    /// of its own: there no other in-process experience manager reads the console, and unloading
+    /// it ends the scenario's threads.
     /// </summary>
     public class ScenarioGame : MarshalByRefObject
     {
@@ -199,8 +218,7 @@ namespace Tests
             string line;
             while (!commands.Contains("start Quit()") && DateTime.Now < end)
             {
-                // Answers come a frame later, as from the game: Test reads its list of answers
-                // without a lock while another thread fills it.
+                // Answers come a frame later, as from the game.
                 Thread.Sleep(30);
                 if ((line = ConsoleExperienceManager.Console.Dequeue()) == null)
                     continue;
@@ -209,14 +227,57 @@ namespace Tests
                 if (failed != null)
                     ConsoleExperienceManager.Console.message = "failed " + failed;
                 failed = command == fail ? command : null;
-                // The icon of a "for" line is not awaited: its answer could come while Test
-                // checks its list.
+                // The icon of a "for" line is not awaited, so it gets no answer.
                 if (failed == null && !command.StartsWith("EnableIcon"))
                     ConsoleExperienceManager.Console.message = "succeeded " + command;
                 if (command == "ShowNarration()")
                     ConsoleExperienceManager.Console.message = "input Key Cancel";
             }
             return commands.ToArray();
+        }
+
+        /// <summary>
+        /// Answers every command of the built-in scenario as succeeded. The steps are commands
+        /// and inputs in turn: each input is typed once the command before it has come, and the
+        /// play ends at the last command. Gives the commands.
+        /// </summary>
+        public string[] PlayBuiltIn(params string[] steps)
+        {
+            new ConsoleExperienceManager.BuiltInCommunication();
+            var commands = new List<string>();
+            int next = 0;
+            DateTime end = DateTime.Now.AddSeconds(10);
+            string line;
+            while (next < steps.Length && DateTime.Now < end)
+            {
+                if ((line = ConsoleExperienceManager.Console.Dequeue()) == null || !line.StartsWith("start "))
+                    continue;
+                commands.Add(line);
+                ConsoleExperienceManager.Console.message = "succeeded " + line.Substring("start ".Length).Split(';')[0];
+                if (line == steps[next] && ++next < steps.Length)
+                    ConsoleExperienceManager.Console.message = steps[next++];
+            }
+            return commands.ToArray();
+        }
+
+        [Fact]
+        public void TheBuiltInScenarioCreatesTheCharactersItsPourAndDrinkInputsMove()
+        {
+            AppDomain domain = AppDomain.CreateDomain("builtin", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var game = (ScenarioGame)domain.CreateInstanceAndUnwrap(typeof(ScenarioGame).Assembly.FullName, typeof(ScenarioGame).FullName);
+                string[] commands = game.PlayBuiltIn("start HideFurniture(Tavern.Chair)", "input Pour B", "start Put(B, Cup1, Tavern.Bar.BehindRight)",
+                    "input Drink C", "start Take(C, Cupd6)", "input Drink A", "start Take(A, Cupd6)");
+                Assert.Contains("start Take(A, Cupd6)", commands);
+                var created = commands.Where(z => z.StartsWith("start CreateCharacter(")).Select(z => z.Split('(', ',')[1]);
+                var agents = commands.Where(z => z.StartsWith("start Put(") || z.StartsWith("start Sit(") || z.StartsWith("start Take(")).Select(z => z.Split('(', ',')[1]);
+                Assert.Empty(agents.Except(created));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
 
         [Fact]

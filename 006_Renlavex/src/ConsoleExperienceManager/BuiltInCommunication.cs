@@ -36,6 +36,7 @@ namespace ConsoleExperienceManager
             // NotMain is used as the thread entry because a ThreadStart delegate takes no
             // arguments, while Main expects an args array.
             thread = new System.Threading.Thread(NotMain);
+            thread.IsBackground = true;
             thread.Start();
         }
 
@@ -78,7 +79,7 @@ namespace ConsoleExperienceManager
                         if (values[j] != varList[i].Second[j]) b = false;
                     }
                     if (b)
-                        varList.RemoveAt(i);
+                        varList.RemoveAt(i--);
                 }
             }
         }
@@ -191,15 +192,15 @@ namespace ConsoleExperienceManager
             // In bootstrapping, the text "wait succeeded" is written out as part of the command.
             // Main itself does not block here. Blocking only happens through the ReadLine loops in
             // the working region.
-            Console.WriteLine("start CreateCharacter(AA, M); wait succeeded");
-            Console.WriteLine("start CreateCharacter(BB, M); wait succeeded");
-            Console.WriteLine("start CreateCharacter(CC, M); wait succeeded");
+            Console.WriteLine("start CreateCharacter(A, M); wait succeeded");
+            Console.WriteLine("start CreateCharacter(B, M); wait succeeded");
+            Console.WriteLine("start CreateCharacter(C, M); wait succeeded");
             // Characters are created before they are positioned, and places before both, so every
             // name referenced here was introduced by an earlier line.
             Console.WriteLine("start SetPosition(Player, Camp);");
-            Console.WriteLine("start SetPosition(BB, Camp.Horse); wait succeeded");
-            Console.WriteLine("start SetPosition(AA, Camp.Chest); wait succeeded");
-            Console.WriteLine("start SetPosition(CC, Camp.Stall); wait succeeded");
+            Console.WriteLine("start SetPosition(B, Camp.Horse); wait succeeded");
+            Console.WriteLine("start SetPosition(A, Camp.Chest); wait succeeded");
+            Console.WriteLine("start SetPosition(C, Camp.Stall); wait succeeded");
             Console.WriteLine("start ");
             Console.WriteLine("start ");
 
@@ -468,12 +469,12 @@ namespace ConsoleExperienceManager
                     Console.WriteLine("start ");
 
                     // Each character is cast only after the previous cast succeeded.
-                    Console.WriteLine("start Cast(Player, AA)");
-                    while ((actLine = Console.ReadLine()) != "succeeded Cast(Player, AA)") ;
-                    Console.WriteLine("start Cast(Player, BB)");
-                    while ((actLine = Console.ReadLine()) != "succeeded Cast(Player, BB)") ;
-                    Console.WriteLine("start Cast(Player, CC)");
-                    while ((actLine = Console.ReadLine()) != "succeeded Cast(Player, CC)") ;
+                    Console.WriteLine("start Cast(Player, A)");
+                    while ((actLine = Console.ReadLine()) != "succeeded Cast(Player, A)") ;
+                    Console.WriteLine("start Cast(Player, B)");
+                    while ((actLine = Console.ReadLine()) != "succeeded Cast(Player, B)") ;
+                    Console.WriteLine("start Cast(Player, C)");
+                    while ((actLine = Console.ReadLine()) != "succeeded Cast(Player, C)") ;
                     
                     //Set night 
                     Console.WriteLine("start //SetNight()");
@@ -1037,12 +1038,12 @@ namespace ConsoleExperienceManager
                 }
                 else if (actLine == "input Take SpookyPath.Well")
                 {
-                    // Both well inputs on the paths send the same Take command as Farm.Well.
-                    Console.WriteLine("start Take(Player, Cup3, Farm.Well)");
+                    // The well inputs on the paths take from the clicked well, as Farm.Well does.
+                    Console.WriteLine("start Take(Player, Cup3, SpookyPath.Well)");
                 }
                 else if (actLine == "input Take ForestPath.Well")
                 {
-                    Console.WriteLine("start Take(Player, Cup3, Farm.Well)");
+                    Console.WriteLine("start Take(Player, Cup3, ForestPath.Well)");
                 }
                 else if (actLine == "input Open DiningRoom.Door")
                 {
@@ -1062,8 +1063,9 @@ namespace ConsoleExperienceManager
                     while ((actLine = Console.ReadLine()) != "succeeded DisableInput()") ;
                     Console.WriteLine("start Exit(Player, DiningRoom.BackDoor, true)");
                     while ((actLine = Console.ReadLine()) != "succeeded Exit(Player, DiningRoom.BackDoor, true)") ;
-                    // Enter is not awaited here, and input is re-enabled right after it is sent.
+                    // Input is re-enabled only after Enter has succeeded, as in the other transitions.
                     Console.WriteLine("start Enter(Player, Tavern.BackDoor, true)");
+                    while ((actLine = Console.ReadLine()) != "succeeded Enter(Player, Tavern.BackDoor, true)") ;
                     Console.WriteLine("start EnableInput()");
                 }
                 else if (actLine == "input Open Tavern.BackDoor")

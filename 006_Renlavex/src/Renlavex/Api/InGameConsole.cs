@@ -102,9 +102,9 @@ namespace Renlavex.Api
                 return "<color=green>" + keyword + "</color>" + message.Substring(index + keyword.Length);
 
             }
-            // Assumes the text continues "Error in Action"; if it does not, IndexOf gives -1 and
-            // the substring offset is shifted by one less than the keyword length.
-            if (message.StartsWith("Error"))
+            // Only the full "Error in Action" phrase is coloured; other lines starting with "Error"
+            // are shown as they are.
+            if (message.StartsWith("Error in Action"))
             {
                 const string keyword = "Error in Action";
                 int index = message.IndexOf("Error in Action");

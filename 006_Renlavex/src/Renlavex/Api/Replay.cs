@@ -13,8 +13,8 @@ namespace Renlavex.Api
     class Replay : Communication
     {
         /// <summary>
-        /// Engine output lines, filled by the reader thread and polled by the replay thread without
-        /// locking.
+        /// Engine output lines, filled by the reader thread and polled by the replay thread; each
+        /// access locks the list.
         /// </summary>
         private List<string> console;
         private string path;
@@ -28,7 +28,7 @@ namespace Renlavex.Api
         public Replay(string path) : base(path)
         {
             this.path = path;
-            new Thread(Main).Start();
+            new Thread(Main) { IsBackground = true }.Start();
         }
 
         /// <summary>
@@ -37,12 +37,20 @@ namespace Renlavex.Api
         private void Main()
         {
             console = new List<string>();
-            Thread replay = new Thread(Start);
+            Thread replay = new Thread(Start) { IsBackground = true };
             replay.Start();
             while (true)
             {
-                console.Add(ConsoleExperienceManager.Console.ReadLine());
+                string line = ConsoleExperienceManager.Console.ReadLine();
+                lock (console)
+                    console.Add(line);
             }
+        }
+
+        private bool Received(string line)
+        {
+            lock (console)
+                return console.Contains(line);
         }
 
         private bool TimeDifference(DateTime previous, TimeSpan span)
@@ -88,9 +96,10 @@ namespace Renlavex.Api
                         ConsoleExperienceManager.Console.WriteLine("@Waiting for: " + entry.action);
                         // A recorded success has to be echoed by the engine before replay goes on;
                         // the echoed line is removed so a repeat must arrive again.
-                        while (!console.Contains(entry.action)) { }
+                        while (!Received(entry.action)) { }
                         ConsoleExperienceManager.Console.WriteLine("@Received for: " + entry.action);
-                        console.Remove(entry.action);
+                        lock (console)
+                            console.Remove(entry.action);
                     }
                     else if (entry.action.StartsWith("failed"))
                     {
@@ -114,9 +123,10 @@ namespace Renlavex.Api
                             ConsoleExperienceManager.Console.WriteLine(string.Format("start WalkToSpot(Player, {0}, {1}, {2})", coordinates));
                             string succeeded = string.Format("succeeded WalkToSpot(Player, {0}, {1}, {2})", coordinates);
                             ConsoleExperienceManager.Console.WriteLine("@Waiting for: " + succeeded);
-                            while (!console.Contains(succeeded)) { }
+                            while (!Received(succeeded)) { }
                             ConsoleExperienceManager.Console.WriteLine("@Received for: " + succeeded);
-                            console.Remove(succeeded);
+                            lock (console)
+                                console.Remove(succeeded);
                         }
                     }
                     else if (entry.action.StartsWith("Player arrived"))
@@ -127,22 +137,23 @@ namespace Renlavex.Api
                             ConsoleExperienceManager.Console.WriteLine(string.Format("start WalkToSpot(Player, {0}, {1}, {2})", coordinates));
                             string succeeded = string.Format("succeeded WalkToSpot(Player, {0}, {1}, {2})", coordinates);
                             ConsoleExperienceManager.Console.WriteLine("@Waiting for: " + succeeded);
-                            while (!console.Contains(succeeded)) { }
+                            while (!Received(succeeded)) { }
                             ConsoleExperienceManager.Console.WriteLine("@Received for: " + succeeded);
-                            console.Remove(succeeded);
+                            lock (console)
+                                console.Remove(succeeded);
                         }
                     }
                 }
                 ConsoleExperienceManager.Console.WriteLine("start SetNarration('Log Replay Completed')");
-                while (!console.Contains("succeeded SetNarration('Log Replay Completed')")) { }
+                while (!Received("succeeded SetNarration('Log Replay Completed')")) { }
                 ConsoleExperienceManager.Console.WriteLine("start ShowNarration()");
-                while (!console.Contains("input Key Cancel")) { }
+                while (!Received("input Key Cancel")) { }
                 ConsoleExperienceManager.Console.WriteLine("start Quit()");
-                while (!console.Contains("input Reset")) { }
+                while (!Received("input Reset")) { }
                 // Ends the replay thread once the engine has reset after Quit.
                 Thread.CurrentThread.Abort();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is ThreadAbortException))
             {
                 // Errors are written to the engine console, with "@" between message and stack
                 // trace.

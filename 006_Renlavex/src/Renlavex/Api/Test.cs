@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,9 @@ namespace Renlavex.Api
         /// In milliseconds, so each action waits up to 100 seconds.
         /// </summary>
         private const float timeout = 100000f;
+        /// <summary>
+        /// Filled by the reader thread and read by the test thread; each access locks the list.
+        /// </summary>
         private List<string> console;
         private string[] actions;
         /// <summary>
@@ -34,18 +38,18 @@ namespace Renlavex.Api
         /// </summary>
         private int state = 0;
         private List<string> IgnoreSucceed = new List<string>();
-        private Dictionary<string, string> inputs = new Dictionary<string, string>();
+        private ConcurrentDictionary<string, string> inputs = new ConcurrentDictionary<string, string>();
 
         public Test(string argument) : base(argument)
         {
             actions = File.ReadAllLines(argument);
-            new Thread(Main).Start();
+            new Thread(Main) { IsBackground = true }.Start();
         }
 
         private void Main()
         {
             console = new List<string>();
-            Thread test = new Thread(Start);
+            Thread test = new Thread(Start) { IsBackground = true };
             test.Start();
             while (true)
             {
@@ -53,14 +57,16 @@ namespace Renlavex.Api
                 // An "input Reset" restarts the scenario from the beginning with cleared output.
                 if (msg.Equals("input Reset"))
                 {
-                    console.Clear();
+                    lock (console)
+                        console.Clear();
                     test.Abort();
-                    test = new Thread(Start);
+                    test = new Thread(Start) { IsBackground = true };
                     test.Start();
                 }
                 else if (msg.Contains("succeeded") || msg.Contains("failed") || inputs.ContainsKey(msg) || msg.Equals("input Key Cancel"))
                 {
-                    console.Add(msg);
+                    lock (console)
+                        console.Add(msg);
                 }
             }
         }
@@ -98,16 +104,21 @@ namespace Renlavex.Api
         /// </summary>
         private bool RespondToInputs()
         {
-            int count = console.Count;
+            int count;
+            lock (console)
+                count = console.Count;
             while (true)
             {
-                if (console.Count > count)
-                {
-                    count = console.Count;
-                    if (inputs.ContainsKey(console.Last()))
+                string last = null;
+                lock (console)
+                    if (console.Count > count)
                     {
-                        StartAndWait(inputs[console.Last()]);
+                        count = console.Count;
+                        last = console.Last();
                     }
+                if (last != null && inputs.ContainsKey(last))
+                {
+                    StartAndWait(inputs[last]);
                 }
             }
         }
@@ -127,7 +138,7 @@ namespace Renlavex.Api
                     continue;
                 string item = command.Trim();
                 // A "for" line defines the input that the following line answers.
-                if (item.ToLower().StartsWith("for"))
+                if (item.ToLower().StartsWith("for "))
                 {
                     inputAction = ManageInput(item);
                 }
@@ -170,7 +181,7 @@ namespace Renlavex.Api
         {
             // For example "for key Space" gives kind "key" and argument "Space"; without a space
             // after kind, this Substring throws.
-            string rest = item.Substring(item.IndexOf("for ") + 4);
+            string rest = item.Substring(item.IndexOf("for ", StringComparison.OrdinalIgnoreCase) + 4);
             string kind = rest.Substring(0, rest.Contains(" ") ? rest.IndexOf(' ') : rest.Length);
             string argument = rest.Substring(rest.IndexOf(kind + " ") + kind.Length + 1);
             switch (kind.ToLower())
@@ -191,13 +202,16 @@ namespace Renlavex.Api
         {
             // Checks the first finished "." action; a success is consumed, and a failure stops the
             // run.
-            string result = console.FirstOrDefault(z => IgnoreSucceed.Select(x => Succeeded(x)).Contains(z) || IgnoreSucceed.Select(x => Failed(x)).Contains(z));
+            string result;
+            lock (console)
+                result = console.FirstOrDefault(z => IgnoreSucceed.Select(x => Succeeded(x)).Contains(z) || IgnoreSucceed.Select(x => Failed(x)).Contains(z));
             if (result != null)
             {
                 if (result.Contains("failed"))
                     return false;
-                IgnoreSucceed.Remove(result);
-                console.Remove(result);
+                IgnoreSucceed.Remove(result.Substring("succeeded ".Length));
+                lock (console)
+                    console.Remove(result);
             }
             return true;
         }
@@ -226,22 +240,30 @@ namespace Renlavex.Api
             DateTime started = DateTime.Now;
             // Waits in a busy loop for success, and gives up on the matching failure or on
             // timeout.
-            while (!console.Contains(Succeeded(msg)))
+            while (!Received(Succeeded(msg)))
             {
                 if (DateTime.Now.Subtract(started).TotalMilliseconds > timeout)
                     return false;
-                if (console.Contains(Failed(msg)))
+                if (Received(Failed(msg)))
                     return false;
             }
-            console.Remove(Succeeded(msg));
+            lock (console)
+                console.Remove(Succeeded(msg));
             return true;
         }
 
         private bool WaitFor(string msg)
         {
-            while (!console.Contains(msg)) { }
-            console.Remove(msg);
+            while (!Received(msg)) { }
+            lock (console)
+                console.Remove(msg);
             return true;
+        }
+
+        private bool Received(string msg)
+        {
+            lock (console)
+                return console.Contains(msg);
         }
 
         private string[] Complete { get { return new string[] { "SetNarration('Test Complete')", "ShowNarration()" }; } }

@@ -73,15 +73,18 @@ namespace Renlavex.Api.TestExperienceManager
 
         private Thread main;
 
+        /// <summary>
+        /// Filled by the run thread and emptied by the listener thread; each access locks the list.
+        /// </summary>
         private List<string> running = new List<string>();
 
         private const int npcActionCount = 4;
 
         internal Main(string argument) : base(argument) { Start(); }
         public void Start() {
-            main = new Thread(Run);
+            main = new Thread(Run) { IsBackground = true };
             main.Start();
-            read = new Thread(Listen);
+            read = new Thread(Listen) { IsBackground = true };
 
             read.Start();
         }
@@ -96,10 +99,13 @@ namespace Renlavex.Api.TestExperienceManager
                 {
                     // Drops the matching started action; only an exact text match after the first
                     // space counts.
-                    int index = running.IndexOf(msg.Substring(msg.IndexOf(" ")+1));
-                    if (index >= 0)
+                    lock (running)
                     {
-                        running.RemoveAt(index);
+                        int index = running.IndexOf(msg.Substring(msg.IndexOf(" ")+1));
+                        if (index >= 0)
+                        {
+                            running.RemoveAt(index);
+                        }
                     }
                 }
             }
@@ -147,8 +153,9 @@ namespace Renlavex.Api.TestExperienceManager
         private void RunNPCActions()
         {
             // A new batch starts only after every action of the previous batch has reported back.
-            if (running.Count > 0)
-                return;
+            lock (running)
+                if (running.Count > 0)
+                    return;
             byte[] numbers = new byte[npcActionCount];
             random.NextBytes(numbers);
             // Byte values modulo the action count; this throws when there are no basic actions.
@@ -159,7 +166,8 @@ namespace Renlavex.Api.TestExperienceManager
                 // Null means the signature needs an entity kind that does not exist yet.
                 if (actionFormedString != null)
                 {
-                    running.Add(actionFormedString);
+                    lock (running)
+                        running.Add(actionFormedString);
                     ConsoleExperienceManager.Console.WriteLine("start " + actionFormedString);
                 }
             }
@@ -210,6 +218,9 @@ namespace Renlavex.Api.TestExperienceManager
                 else
                     result += ")";
             }
+            // A signature without arguments gets its closing bracket here.
+            if (signature.args.Count == 0)
+                result += ")";
             return result;
 
         }
