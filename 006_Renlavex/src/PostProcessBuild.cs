@@ -1,3 +1,4 @@
+#if UNITY_EDITOR
 using UnityEngine;
 using UnityEditor;
 using UnityEditor.Callbacks;
@@ -18,3 +19,4 @@ public static class PostProcessBuild
 
     }
 }
+#endif

@@ -1,7 +1,9 @@
 using Renlavex.Entities;
 using System;
 using System.Linq;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine;
 
 namespace Renlavex.Actions
