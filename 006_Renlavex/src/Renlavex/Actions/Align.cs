@@ -37,15 +37,15 @@ namespace Renlavex.Actions
         }
 
         /// <summary>
-        /// Fails when the first argument is not a character; succeeds at once, doing nothing, when
-        /// the stand check fails.
+        /// Fails when an argument names no object or the first is not a character; succeeds at once,
+        /// doing nothing, when the stand check fails.
         /// </summary>
         protected override void OnStart()
         {
-			this.character = GameObject.Find(Arguments[0]).transform;
-			this.target = GameObject.Find(Arguments[1]).transform;
+			this.character = GameObject.Find(Arguments[0])?.transform;
+			this.target = GameObject.Find(Arguments[1])?.transform;
 
-            if(!this.character.Character())
+            if(!this.character || !this.target || !this.character.Character())
             {
                 this.Fail();
                 return;

@@ -23,7 +23,7 @@ namespace Renlavex.Actions
             base.OnStart();
 
             // Fail does not return, so the Running check below is what skips the setup.
-            if (!this.target.Character())
+            if (Status == Status.Running && !this.target.Character())
             {
                 Fail();
             }
@@ -50,10 +50,11 @@ namespace Renlavex.Actions
 
         /// <summary>
         /// Proceeds when at least one of the two is standing; it is false only when both are not.
+        /// A target that is not a character is left to the character check in OnStart.
         /// </summary>
         protected override bool StandingCheck(Transform character, Transform target)
         {
-            if (!character.Character().Standing && !target.Character().Standing)
+            if (!character.Character().Standing && target.Character() && !target.Character().Standing)
                 return false;
 
             return true;

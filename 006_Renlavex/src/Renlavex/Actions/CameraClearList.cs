@@ -21,7 +21,7 @@ namespace Renlavex.Actions {
 
         protected override void OnStart() {
             ListScript list = UIManager.list;
-            // Without a list this step never succeeds or fails.
+            // Without a list there is nothing to add to, so the step fails.
             if (list) {
                 GameObject obj = list.GetComponent<ListScript>().Add(objName, description);
                 if (obj == null) Fail();
@@ -45,7 +45,7 @@ namespace Renlavex.Actions {
                     Succeed();
                 }
             }
-
+            else Fail();
         }
     }
 

@@ -1,6 +1,7 @@
 using Assets.Scripts.Entities;
 using Renlavex.Extensions;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Renlavex.Actions
@@ -31,7 +32,7 @@ namespace Renlavex.Actions
                 {
                     // Effect names are lowercased before lookup, so enum members must be lowercase
                     // to match.
-                    if (float.TryParse(Arguments[2], out duration) && Enum.IsDefined(typeof(Effects), Arguments[1].ToLower()))
+                    if (float.TryParse(Arguments[2], NumberStyles.Float, CultureInfo.InvariantCulture, out duration) && Enum.IsDefined(typeof(Effects), Arguments[1].ToLower()))
                         effect = (Effects)Enum.Parse(typeof(Effects), Arguments[1].ToLower());
                     else { Fail(); return; }
                 }
@@ -41,7 +42,7 @@ namespace Renlavex.Actions
                     // duration, e.g. "3" keeps diamond for 3 seconds.
                     if (Enum.IsDefined(typeof(Effects), Arguments[1].ToLower()))
                         effect = (Effects)Enum.Parse(typeof(Effects), Arguments[1].ToLower());
-                    else if (!float.TryParse(Arguments[1], out duration))
+                    else if (!float.TryParse(Arguments[1], NumberStyles.Float, CultureInfo.InvariantCulture, out duration))
                     { Fail(); return; }
                 }
                 Create(effect.ToString());

@@ -25,9 +25,10 @@ namespace Renlavex.Actions
         {
             var obj = Entities.Place.Find(Arguments[0]);
             var effect = Arguments.Length > 1 ? Arguments[1] : null;
-            entity = obj.Entity();
+            entity = obj ? obj.Entity() : null;
             if (!entity) Fail();
-            else if (Remove(entity, effect, "Overhead") || Remove(entity, effect, "Aura"))
+            // A named effect stops at its first match; with no name both places are cleared.
+            else if ((Remove(entity, effect, "Overhead") && effect != null) || Remove(entity, effect, "Aura"))
                 Succeed();
             else Fail();
         }

@@ -9,7 +9,7 @@ namespace Renlavex.Actions
     public class Enter : MultiAction
     {
         public override string Name { get { return "Enter"; } }
-        public override int ArgumentCount { get { return 1; } }
+        public override int ArgumentCount { get { return 2; } }
 
         public Enter(params string[] arguments)
             : base(arguments)
@@ -17,7 +17,7 @@ namespace Renlavex.Actions
         }
 
         /// <summary>
-        /// Reads Arguments[1] although ArgumentCount is 1, so a portal name must always be passed.
+        /// Arguments: character and portal, then optionally "true" to fade in while walking through.
         /// </summary>
         protected override List<Action> GetActions()
         {

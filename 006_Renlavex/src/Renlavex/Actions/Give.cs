@@ -13,14 +13,14 @@ namespace Renlavex.Actions
         public GameObject taker = null;
 
         public override string Name { get { return "Give"; } }
-        public override int ArgumentCount { get { return 2; } }
+        public override int ArgumentCount { get { return 3; } }
 
         public Give(params string[] arguments)
             : base(arguments)
         {
         }
         /// <summary>
-        /// Reads Arguments[2] as the taker although ArgumentCount is 2, so three names are needed.
+        /// Arguments: giver, item and taker.
         /// </summary>
         protected override List<Action> GetActions()
         {

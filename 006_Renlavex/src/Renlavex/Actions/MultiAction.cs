@@ -96,6 +96,10 @@ namespace Renlavex.Actions
         }
         protected override void OnStop()
         {
+            // The current sub-action is stopped too, unless it has not started or has failed.
+            Action current = actions != null && currentActionIndex < actions.Count ? actions[currentActionIndex] : null;
+            if (current != null && (current.Status == Status.Running || current.Status == Status.Succeeded))
+                current.Stop();
             for (int i = currentActionIndex - 1; i >= 0; i--)
                 actions[i].Stop();
         }

@@ -23,16 +23,14 @@ namespace Renlavex.Actions
         
         protected override void OnStart()
         {
-            // Instantiating a new GameObject leaves the original empty object in the scene as
-            // well.
-            var activeGameObject = GameObject.Instantiate(new GameObject());
+            var activeGameObject = new GameObject();
             activeGameObject.name = "active";
             active = activeGameObject.AddComponent<Camera>();
             active.transform.position = Controls.Camera.ActiveCamera.transform.position;
             active.transform.rotation = Controls.Camera.ActiveCamera.transform.rotation;
             active.fieldOfView = Controls.Camera.ActiveCamera.fieldOfView;
             Controls.Camera.Mode = Controls.Camera.CameraMode.Focus;
-            var secondGameObject = GameObject.Instantiate(new GameObject());
+            var secondGameObject = new GameObject();
             secondGameObject.name = "second";
             second = secondGameObject.AddComponent<Camera>();
             // The second camera only holds the target pose and never renders.
@@ -62,13 +60,26 @@ namespace Renlavex.Actions
                     Mathf.LerpAngle(active.transform.rotation.eulerAngles.y, second.transform.rotation.eulerAngles.y, step),
                     Mathf.LerpAngle(active.transform.rotation.eulerAngles.z, second.transform.rotation.eulerAngles.z, step));
                 active.transform.eulerAngles = eulerRotation;
-                // Finishes once both position and Euler angles are within 0.01 of the target.
+                // Finishes once the position is within 0.01 and the rotation within 0.01 degrees of
+                // the target.
                 if (
                     (active.transform.position - second.transform.position).magnitude < 0.01f &&
-                    (active.transform.eulerAngles - second.transform.eulerAngles).magnitude < 0.01
+                    Quaternion.Angle(active.transform.rotation, second.transform.rotation) < 0.01
                 )
                     Succeed();
             }
         }
+
+        /// <summary>
+        /// The live camera takes over again and the two pan cameras go.
+        /// </summary>
+        protected override void OnSucceed()
+        {
+            Controls.Camera.ActiveCamera.gameObject.SetActive(true);
+            Object.Destroy(active.gameObject);
+            Object.Destroy(second.gameObject);
+        }
+
+        protected override void OnStop() { OnSucceed(); }
     }
 }

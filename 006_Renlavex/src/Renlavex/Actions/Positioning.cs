@@ -67,17 +67,18 @@ namespace Renlavex.Actions
 
 		private void SetOrigin()
 		{
-			// Limbo takes precedence for items; without a current place the parent is left as it
-			// is when restored.
+			// Limbo takes precedence for items; without a current place the parent itself is
+			// restored.
 			if (target.GetComponent<Item>() && target.GetComponent<Item>().IsInLimbo) originalPlace = Place.Limbo;
 			else if (target.Entity().CurrentPlace != null) originalPlace = target.Entity().CurrentPlace.gameObject;
+			else if (target.transform.parent) originalPlace = target.transform.parent.gameObject;
 
 			originalPosition = target.transform.localPosition;
 		}
 
 		protected override void OnStop()
 		{
-			if (originalPlace) target.transform.SetParent(originalPlace.transform);
+			target.transform.SetParent(originalPlace ? originalPlace.transform : null);
 
 			// The local position is restored under the old parent, so the saved value stays valid.
 			target.transform.localPosition = originalPosition;

@@ -51,9 +51,8 @@ namespace Renlavex.Actions
             Character character = null;
             if (characterObj && (character = characterObj.Character()))
             {
-                // The profile is updated before the name is validated, so an unknown colour is
-                // still stored even though the action then fails.
-                character.profile.hairColor = hairColor;
+                // Only a hairColors name is stored, since GetColor later parses the profile value.
+                if (Enum.IsDefined(typeof(hairColors), hairColor)) character.profile.hairColor = hairColor;
             }
             else
             {

@@ -67,8 +67,9 @@ namespace Renlavex.Actions
             Character character = null;
             if (characterObj && (character = characterObj.Character()))
             {
-                // The raw argument string is stored, not the clamped number.
-                character.profile.skinColor = Arguments[1];
+                // The raw argument string is stored, not the clamped number; without one, the
+                // default tone.
+                character.profile.skinColor = Arguments.Length > 1 ? Arguments[1] : skin.ToString();
             }
             else
             {

@@ -131,7 +131,10 @@ namespace Renlavex.Actions
 
 		protected override void OnStop()
 		{
-			sequence.Stop();
+			// A sequence still waiting for its locks, or already failed, has nothing to stop.
+			if (sequence.Status == Status.Running || sequence.Status == Status.Succeeded)
+				sequence.Stop();
+			Locks.Unlock(this, objectsToLock);
 		}
 
 		protected override void OnFail()

@@ -132,7 +132,7 @@ namespace Renlavex.Actions
         protected override void OnUpdate()
         {
             if (Status == Status.Running)
-                if (Using.Locks.IsLocked(Arguments[0]) || characterObj == null || target == null)
+                if (Using.Locks.IsLocked(Arguments[0], root) || characterObj == null || target == null)
                 {
                     // only fail if the target was explictly deleted or if the character is now locked
                     Fail();
@@ -169,16 +169,19 @@ namespace Renlavex.Actions
 
         protected override void OnStop()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if (character) character.controls.returnToPosition = true;
         }
 
         protected override void OnFail()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if (character) character.controls.returnToPosition = true;
         }
 
         protected override void OnSucceed()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if (character)
             {
                 character.controls.returnToPosition = true;

@@ -2,6 +2,7 @@ using Renlavex.Api;
 using Renlavex.Controls;
 using Renlavex.Extensions;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Renlavex.Actions
@@ -34,25 +35,25 @@ namespace Renlavex.Actions
         {
             character = GameObject.Find(Arguments[0]);
             // A locked character counts as already there, so the action succeeds without moving.
-            if (Using.Locks.IsLocked(character.name))
+            if (Using.Locks.IsLocked(Arguments[0]))
             {
                 Succeed();
                 return;
             }
             float x = 0, y = 0, z = 0;
-            // Arguments: character name, then x, y and z; any value that fails to parse fails the
-            // action.
-            if (!(float.TryParse(Arguments[1], out x) && float.TryParse(Arguments[2], out y)) ||
-                !float.TryParse(Arguments[3], out z)) { Fail(); return; }
+            // Arguments: character name, then x, y and z with a decimal point; any value that fails
+            // to parse fails the action.
+            if (!(float.TryParse(Arguments[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(Arguments[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) ||
+                !float.TryParse(Arguments[3], NumberStyles.Float, CultureInfo.InvariantCulture, out z)) { Fail(); return; }
 
             target = new Vector3(x, y, z);
 
-            character.Character().controls.onKeyboardInterrupted = StopMoving;
-            character.Character().animation.StopPlayingAnimation();
-            controls = character.Character().controls;
-
             if (character)
             {
+                character.Character().controls.onKeyboardInterrupted = StopMoving;
+                character.Character().animation.StopPlayingAnimation();
+                controls = character.Character().controls;
+
                 if (reachCondition)
                 {
                     Succeed();
@@ -103,16 +104,19 @@ namespace Renlavex.Actions
 
         protected override void OnStop()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if (controls) controls.returnToPosition = true;
         }
 
         protected override void OnFail()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if (controls) controls.returnToPosition = true;
         }
 
         protected override void OnSucceed()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if (controls)
             {
                 controls.returnToPosition = true;
