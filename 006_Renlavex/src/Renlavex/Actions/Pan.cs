@@ -80,6 +80,7 @@ namespace Renlavex.Actions
             Object.Destroy(second.gameObject);
         }
 
-        protected override void OnStop() { OnSucceed(); }
+        // A pan stopped after it succeeded has already handed the view back.
+        protected override void OnStop() { if (active) OnSucceed(); }
     }
 }
