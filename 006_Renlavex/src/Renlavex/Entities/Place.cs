@@ -88,8 +88,9 @@ namespace Renlavex.Entities
                 result = current.gameObject.FindRecursive(name);
 
             // Unlike Limbo, this lookup does not cache; it is skipped when no object is named Limbo.
-            if (!result && GameObject.Find(LimboString))
-                result = GameObject.Find(LimboString).gameObject.FindRecursive(name);
+            GameObject limboObject;
+            if (!result && (limboObject = GameObject.Find(LimboString)))
+                result = limboObject.gameObject.FindRecursive(name);
 
             if (!result)
                 result = GameObject.Find(name);
